@@ -18,7 +18,7 @@ public class MenuManager : MonoBehaviour
 
     public void Shop_OnOff()
     {
-        
+        ShopPanel.SetActive(!ShopPanel.activeSelf);
     }
 
     public void GameObj_OnOff(GameObject obj)

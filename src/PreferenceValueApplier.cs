@@ -19,7 +19,7 @@ public class PreferenceValueApplier : MonoBehaviour
     /// </summary>
     static List<PreferenceValueApplier> preferences = new List<PreferenceValueApplier>();
 
-    static void ReapplyPreferences()
+    internal static void ReapplyPreferences()
         => preferences.ForEach(e => e.Apply());
 
     void Awake()

@@ -3,7 +3,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class SuperSystemScript : MonoBehaviour
+public class SuperSystemScript : MonoBehaviour, IComboListener
 {
     public GameObject SuperButton;
     public AudioSource FullSuperMeterSound;
@@ -25,6 +25,16 @@ public class SuperSystemScript : MonoBehaviour
         fullMeterValue = 100;
         currentMeter = 0;
         tweenLIST = new List<Tween>();
+        GameManager.Instance.thePlayer.GetComponentInChildren<SlashCollisionCheck>(true).SubscribeToComboCount(this);
+    }
+
+    /// <summary>Each kill of a combo fills the meter by fillRate / fillMax of a full meter.</summary>
+    public void apply(int currentCombo)
+    {
+        if (currentCombo > 0)
+        {
+            AddMeter(fillRate * fullMeterValue / fillMax);
+        }
     }
 
     // Update is called once per frame

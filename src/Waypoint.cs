@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>A point that waypoint seekers head for.</summary>
+public class Waypoint : MonoBehaviour
+{
+}
