@@ -182,11 +182,14 @@ namespace DG.Tweening
                     continue;
                 }
                 t.elapsed = Math.Min(t.elapsed + (t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime), t.duration);
-                t.Goto(t.elapsed);
-                if (t.elapsed >= t.duration && !t.done)
+                Engine.Guard(() =>
                 {
-                    t.Finish();
-                }
+                    t.Goto(t.elapsed);
+                    if (t.elapsed >= t.duration && !t.done)
+                    {
+                        t.Finish();
+                    }
+                });
             }
             running.RemoveAll(t => t.done);
         }

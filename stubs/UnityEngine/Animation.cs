@@ -83,7 +83,7 @@ namespace UnityEngine
                     current = -1;
                     foreach (var b in left.behaviours)
                     {
-                        b.OnStateExit(this, default, 0);
+                        Engine.Guard(() => b.OnStateExit(this, default, 0));
                     }
                 }
                 return;
@@ -96,7 +96,7 @@ namespace UnityEngine
                 timer = 0;
                 foreach (var b in states[next].behaviours)
                 {
-                    b.OnStateEnter(this, default, 0);
+                    Engine.Guard(() => b.OnStateEnter(this, default, 0));
                 }
             }
         }

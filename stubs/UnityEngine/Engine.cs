@@ -240,6 +240,19 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Runs script code as Unity does: an exception is logged and the frame goes on.</summary>
+        public static void Guard(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             var c = new Coroutine { owner = owner, routine = routine };
@@ -350,13 +363,13 @@ namespace UnityEngine
             {
                 Deactivate(g);
             }
+            g.transform.SetParent(null);
             foreach (Transform t in g.transform.Hierarchy().ToList())
             {
                 t.gameObject.components.ToList().ForEach(Finish);
                 t.gameObject.destroyed = true;
                 objects.Remove(t.gameObject);
             }
-            g.transform.SetParent(null);
         }
 
         static void Finish(Component c)
@@ -372,14 +385,15 @@ namespace UnityEngine
 
         /// <summary>
         /// Copies the hierarchy with every component's fields; fields that pointed inside the
-        /// original point to the matching part of the copy.
+        /// original point to the matching part of the copy. An inactive original serves as a
+        /// prefab: its copy starts active.
         /// </summary>
         internal static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             suspended++;
-            GameObject copy = CloneTree(source, map);
+            GameObject copy = CloneTree(source, map, true);
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToList())
             {
                 CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
@@ -397,13 +411,13 @@ namespace UnityEngine
             return (T)map[original];
         }
 
-        static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
+        static GameObject CloneTree(GameObject source, Dictionary<object, object> map, bool root)
         {
             var copy = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0])
             {
                 tag = source.tag,
                 layer = source.layer,
-                active = source.active,
+                active = source.active || root,
                 scene = source.scene
             };
             map[source] = copy;
@@ -426,7 +440,7 @@ namespace UnityEngine
             }
             foreach (Transform child in source.transform.children)
             {
-                CloneTree(child.gameObject, map).transform.SetParent(copy.transform, false);
+                CloneTree(child.gameObject, map, false).transform.SetParent(copy.transform, false);
             }
             return copy;
         }
