@@ -66,7 +66,7 @@ public class Host
             Console.WriteLine(button == null ? $"No button {name} on screen" : $"{name} can't be pressed now");
             return;
         }
-        Engine.Guard(button.onClick.Invoke);
+        Engine.SendInput(button.onClick.Invoke);
         Frame();
     }
 
@@ -78,7 +78,7 @@ public class Host
             Console.WriteLine($"No slider {name} on screen");
             return;
         }
-        Engine.Guard(() => slider.value = value);
+        Engine.SendInput(() => slider.value = value);
         Frame();
     }
 
@@ -90,7 +90,7 @@ public class Host
             Console.WriteLine($"No toggle {name} on screen");
             return;
         }
-        Engine.Guard(() => toggle.isOn = !toggle.isOn);
+        Engine.SendInput(() => toggle.isOn = !toggle.isOn);
         Frame();
     }
 

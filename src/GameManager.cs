@@ -25,12 +25,15 @@ public class GameManager : Singleton<GameManager>
         thePlayer.SetActive(false);
     }
 
-    /// <summary>Ends a run: scoring stops, the player hides and the death menu shows.</summary>
+    /// <summary>
+    /// Ends a run: scoring stops, the death menu shows (it looks the player's parts up as it
+    /// opens), then the player hides.
+    /// </summary>
     public void RestartGame()
     {
         DisableGameScoring();
-        thePlayer.SetActive(false);
         theDeathMenu.Show(true);
+        thePlayer.SetActive(false);
     }
 
     /// <summary>Starts a new run from the player's respawn point.</summary>

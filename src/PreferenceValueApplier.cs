@@ -14,9 +14,6 @@ public class PreferenceValueApplier : MonoBehaviour
     public string key;
     public IntEvent valueSetter;
 
-    /// <summary>
-    /// Entries are only ever added, so destroyed instances stay in the list.
-    /// </summary>
     static List<PreferenceValueApplier> preferences = new List<PreferenceValueApplier>();
 
     internal static void ReapplyPreferences()
@@ -24,6 +21,8 @@ public class PreferenceValueApplier : MonoBehaviour
 
     void Awake()
         => preferences.Add(this);
+    void OnDestroy()
+        => preferences.Remove(this);
     void Apply()
     {
         // A null key skips the lookup; an empty key is still looked up.

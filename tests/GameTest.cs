@@ -14,6 +14,11 @@ public abstract class GameTest : IDisposable
     protected readonly string prefs = Path.GetTempFileName();
     protected Host host;
 
+    protected GameTest()
+    {
+        UnityEngine.Random.InitState(1);
+    }
+
     /// <summary>With the tutorial done, unless a test wants a first launch.</summary>
     protected Host Launch(bool tutorialDone = true)
     {

@@ -145,8 +145,9 @@ namespace DG.Tweening
                 }
                 else if (!tween.done)
                 {
-                    tween.Goto(Math.Min(time - at, tween.duration));
-                    if (time - at >= tween.duration)
+                    float local = time >= duration ? tween.duration : Math.Min(time - at, tween.duration);
+                    tween.Goto(local);
+                    if (local >= tween.duration)
                     {
                         tween.Finish();
                     }

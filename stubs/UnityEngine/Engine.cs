@@ -31,16 +31,13 @@ namespace UnityEngine
         /// <summary>The stand-in for a scene file and the build settings: the code that builds the scene.</summary>
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
-        /// <summary>Forgets every object, scene, coroutine and input, as a new process would.</summary>
+        /// <summary>Destroys every object, as quitting does, and forgets scenes, coroutines and input.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects)
+            foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList())
             {
-                g.destroyed = true;
-                g.components.ForEach(c => c.destroyed = true);
+                DestroyNow(g);
             }
-            objects.Clear();
-            components.Clear();
             pendingStarts.Clear();
             coroutines.Clear();
             destroys.Clear();
@@ -238,6 +235,16 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException);
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Host part: delivers a UI event as the event system does during a frame, once every
+        /// pending Start has run.
+        /// </summary>
+        public static void SendInput(Action handler)
+        {
+            RunStarts();
+            Guard(handler);
         }
 
         /// <summary>Runs script code as Unity does: an exception is logged and the frame goes on.</summary>
