@@ -21,6 +21,30 @@ public static class Scenes
         Engine.RegisterScene(Tutorial, BuildTutorial);
     }
 
+    /// <summary>An enemy whose animator plays its death, then disables it.</summary>
+    static GameObject Enemy(string name, bool seeksWaypoints, float x = 0, float y = 0, Transform parent = null)
+    {
+        GameObject enemy = Obj(name, x, y, parent, EnemyLayer, "Enemy");
+        enemy.Body(0);
+        enemy.Box(1, 1, true);
+        GameObject model = Obj("Model", x, y, enemy.transform);
+        model.AddComponent<SkinnedMeshRenderer>();
+        model.AddComponent<CharacterRootInfo>().BaseObject = enemy;
+        Animator animator = model.AddComponent<Animator>();
+        animator.AddState("Die", 0.5f, seeksWaypoints ? new StateMachineBehaviour[] { new MarkDisable(), new StopTracking() } : new[] { new MarkDisable() });
+        animator.AddState("Disable", 0.1f, new DisableEnemy { resetParametreNames = new[] { "Die", "Disable" } });
+        if (seeksWaypoints)
+        {
+            var seeker = enemy.AddComponent<WaypointSeeker>();
+            enemy.AddComponent<WaypointEnemyDeath>().Set("seeker", seeker);
+        }
+        else
+        {
+            enemy.AddComponent<BasicEnemyDeath>();
+        }
+        return enemy;
+    }
+
     static void BuildMain()
     {
         Obj("SaveManager").AddComponent<SaveManager>();
@@ -102,31 +126,6 @@ public static class Scenes
         area.AddComponent<CoinSpawnArea>();
         poolManager.platformPools = Pool("PlatformPool", platform.Inactive(), 2);
 
-        var markDisable = new MarkDisable();
-        var stopTracking = new StopTracking();
-        var disableEnemy = new DisableEnemy { resetParametreNames = new[] { "Die", "Disable" } };
-        GameObject Enemy(string name, bool seeksWaypoints)
-        {
-            GameObject enemy = Obj(name, layer: EnemyLayer, tag: "Enemy");
-            enemy.Body(0);
-            enemy.Box(1, 1, true);
-            GameObject model = Obj("Model", parent: enemy.transform);
-            model.AddComponent<SkinnedMeshRenderer>();
-            model.AddComponent<CharacterRootInfo>().BaseObject = enemy;
-            Animator animator = model.AddComponent<Animator>();
-            animator.AddState("Die", 0.5f, seeksWaypoints ? new StateMachineBehaviour[] { markDisable, stopTracking } : new[] { markDisable });
-            animator.AddState("Disable", 0.1f, disableEnemy);
-            if (seeksWaypoints)
-            {
-                var seeker = enemy.AddComponent<WaypointSeeker>();
-                enemy.AddComponent<WaypointEnemyDeath>().Set("seeker", seeker);
-            }
-            else
-            {
-                enemy.AddComponent<BasicEnemyDeath>();
-            }
-            return enemy;
-        }
         poolManager.dumbEnemiesPools = new[] { Pair(Pool("DumbEnemyPool", Enemy("DumbEnemy", false).Inactive(), 2)) };
         GameObject seekerEnemy = Enemy("SeekerEnemy", true);
         seekerEnemy.AddComponent<AutoAquireWaypoint>();
@@ -431,9 +430,10 @@ public static class Scenes
         GameObject title = Ui("ShopTitle", sp, 640, 680, 200, 40);
         title.AddComponent<ItemName_Editor>().itemName = "Upgrades";
         Label("Text", Ui("Name", title.transform, 640, 680, 200, 40).transform, 640, 680);
-        Btn("ShopHelpButton", sp, 1180, 660).gameObject.AddComponent<ShowItemInfo>().InfoBackground = info;
-        Button help = sp.Find("ShopHelpButton").GetComponent<Button>();
-        help.onClick.AddListener(help.GetComponent<ShowItemInfo>().showInfo);
+        Button help = Btn("ShopHelpButton", sp, 1180, 660);
+        var showInfo = help.gameObject.AddComponent<ShowItemInfo>();
+        showInfo.InfoBackground = info;
+        help.onClick.AddListener(showInfo.showInfo);
 
         GameObject itemInfo = Panel("ItemInfo", sp, 1000, 360, 400, 500);
         Transform ii = itemInfo.transform;
@@ -568,16 +568,7 @@ public static class Scenes
         var death = Obj("TutorialDeath", parent: root.transform).AddComponent<PlayerCheckpointCheck>();
         death.whatIsCheckpoint = 1 << CheckpointLayer;
 
-        GameObject enemy = Obj("TutorialEnemy", -270, PlayerY, root.transform, EnemyLayer, "Enemy");
-        enemy.Body(0);
-        enemy.Box(1, 1, true);
-        enemy.AddComponent<BasicEnemyDeath>();
-        enemy.AddComponent<ResetForTutorial>();
-        GameObject model = Obj("Model", -270, PlayerY, enemy.transform);
-        model.AddComponent<CharacterRootInfo>().BaseObject = enemy;
-        Animator animator = model.AddComponent<Animator>();
-        animator.AddState("Die", 0.5f, new MarkDisable());
-        animator.AddState("Disable", 0.1f, new DisableEnemy { resetParametreNames = new[] { "Die", "Disable" } });
+        Enemy("TutorialEnemy", false, -270, PlayerY, root.transform).AddComponent<ResetForTutorial>();
 
         var swap = Obj("DeathSwapZone", -290, 0, root.transform).AddComponent<DeathImplementationSwap>();
         swap.gameObject.Box(1, 20, true);
