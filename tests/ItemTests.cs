@@ -34,7 +34,8 @@ public class ItemTests : GameTest
         GameManager.Instance.Reset();
 
         Bounds area = Find<CoinSpawnArea>().GetComponent<BoxCollider2D>().bounds;
-        int inArea = Object.FindObjectsOfType<PickUpPoint>().Count(c => area.Intersects(new Bounds(c.transform.position, Vector3.zero)));
+        int inArea = Object.FindObjectsOfType<PickUpPoint>().Select(c => c.transform.position)
+            .Count(p => p.x >= area.min.x && p.x <= area.max.x && p.y >= area.min.y && p.y <= area.max.y);
         Assert.Contains(inArea, new[] { 3, 4 });
     }
 

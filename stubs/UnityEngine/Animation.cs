@@ -64,11 +64,6 @@ namespace UnityEngine
         public void ResetTrigger(string name) => Parameter(name, AnimatorControllerParameterType.Trigger).value = 0;
         public void SetBool(string name, bool value) => Parameter(name, AnimatorControllerParameterType.Bool).value = value ? 1 : 0;
         public void SetFloat(string name, float value) => Parameter(name, AnimatorControllerParameterType.Float).value = value;
-        public bool GetBool(string name) => Parameter(name, AnimatorControllerParameterType.Bool).value != 0;
-        public float GetFloat(string name) => Parameter(name, AnimatorControllerParameterType.Float).value;
-
-        /// <summary>The trigger of the state being played, or null.</summary>
-        public string CurrentState => current < 0 ? null : states[current].trigger;
 
         internal void Stop() => current = -1;
 

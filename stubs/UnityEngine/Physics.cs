@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float gravityScale = 1;
-        public bool isKinematic;
         Vector2? moveTarget;
 
         public Vector2 position
@@ -30,7 +29,7 @@ namespace UnityEngine
                 position = moveTarget.Value;
                 moveTarget = null;
             }
-            else if (!isKinematic)
+            else
             {
                 velocity.y += Physics2D.gravity.y * gravityScale * dt;
                 position += velocity * dt;

@@ -57,7 +57,6 @@ namespace UnityEngine
         public float startWidth, endWidth;
         Vector3[] positions = new Vector3[0];
         public void SetPositions(Vector3[] points) => positions = (Vector3[])points.Clone();
-        public Vector3 GetPosition(int i) => positions[i];
     }
 
     public class CanvasRenderer : Component
@@ -96,10 +95,8 @@ namespace UnityEngine
         public bool mute;
         public float volume = 1, pitch = 1, time;
         public bool isPlaying { get; private set; }
-        /// <summary>How many one-shot clips were played.</summary>
-        public int oneShots;
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) => oneShots++;
+        public void PlayOneShot(AudioClip c) { }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine.Events
     {
         List<Delegate> listeners = new List<Delegate>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() => listeners.ToList().ForEach(l => ((UnityAction)l)());
     }
 
@@ -25,7 +24,6 @@ namespace UnityEngine.Events
     {
         List<Delegate> listeners = new List<Delegate>();
         public void AddListener(UnityAction<T> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T> call) => listeners.Remove(call);
         public void Invoke(T value) => listeners.ToList().ForEach(l => ((UnityAction<T>)l)(value));
     }
 }
