@@ -76,6 +76,12 @@ public class SaveManager : MonoBehaviour
         SaveToPlayerPrefs();
     }
 
+    /// <summary>A scene change saves too, since the next scene's SaveManager loads the saved values.</summary>
+    void OnDestroy()
+    {
+        SaveToPlayerPrefs();
+    }
+
     public static void SaveToPlayerPrefs()
     {
         foreach (var save in Saves)

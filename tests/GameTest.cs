@@ -63,5 +63,9 @@ public abstract class GameTest : IDisposable
         return item;
     }
 
-    public void Dispose() => File.Delete(prefs);
+    public void Dispose()
+    {
+        Engine.Reset();
+        File.Delete(prefs);
+    }
 }

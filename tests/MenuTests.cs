@@ -113,10 +113,12 @@ public class MenuTests : GameTest
         Assert.Null(GameObject.Find("PauseMenu"));
         Assert.InRange(Player.transform.position.x, -4, -3.5f);
 
+        SaveManager.Currency.setValue(7);
         host.Click("PauseButton");
         host.Click("PauseQuitButton");
         host.Frame();
         Assert.NotNull(GameObject.Find("TapToStartText"));
+        Assert.Equal(7, SaveManager.Currency.getValue());
     }
 
     [Fact]
