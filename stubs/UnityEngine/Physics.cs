@@ -92,7 +92,8 @@ namespace UnityEngine
                 return;
             }
             var colliders = Engine.components.OfType<Collider2D>().Where(Live).ToList();
-            var statics = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+            var bodyOf = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
+            var statics = colliders.Where(c => !c.isTrigger && bodyOf[c] == null).ToList();
             foreach (Rigidbody2D body in Engine.components.OfType<Rigidbody2D>().Where(b => b.gameObject.activeInHierarchy).ToList())
             {
                 body.Move(dt);
@@ -111,7 +112,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody2D ra = bodyOf[a], rb = bodyOf[b];
                     if ((ra == null && rb == null) || ra == rb || !Live(a) || !Live(b))
                     {
                         continue;

@@ -38,6 +38,7 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Kept in memory; written by Save and, as in Unity, when the application quits.</summary>
     public static class PlayerPrefs
     {
         /// <summary>Host part: the file that keeps the values between runs.</summary>
@@ -65,11 +66,7 @@ namespace UnityEngine
 
         internal static void Reload() => values = null;
 
-        static void Set(string key, string value)
-        {
-            Values[key] = value;
-            Save();
-        }
+        static void Set(string key, string value) => Values[key] = value;
 
         public static void Save() => File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + p.Value));
         public static bool HasKey(string key) => Values.ContainsKey(key);
@@ -87,6 +84,7 @@ namespace UnityEngine
         public static void Quit()
         {
             Engine.SendToAll("OnApplicationQuit");
+            PlayerPrefs.Save();
             Engine.QuitRequested = true;
         }
 
