@@ -21,7 +21,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly HashSet<string> loadedScenes = new HashSet<string>();
         static readonly List<(string name, bool additive, AsyncOperation op)> loads = new List<(string, bool, AsyncOperation)>();
-        internal static string buildingScene;
         static int suspended;
 
         /// <summary>True once Application.Quit has run: the host loop ends.</summary>
@@ -98,7 +97,6 @@ namespace UnityEngine
                     }
                     loadedScenes.Clear();
                 }
-                buildingScene = load.name;
                 int first = objects.Count;
                 suspended++;
                 scenes[load.name]();
@@ -422,8 +420,7 @@ namespace UnityEngine
             {
                 tag = source.tag,
                 layer = source.layer,
-                active = source.active || root,
-                scene = source.scene
+                active = source.active || root
             };
             map[source] = copy;
             map[source.transform] = copy.transform;

@@ -34,7 +34,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true, persistent;
-        internal string scene;
         public string tag = "Untagged";
         public int layer;
 
@@ -42,7 +41,6 @@ namespace UnityEngine
         {
             this.name = name;
             Engine.objects.Add(this);
-            scene = Engine.buildingScene;
             AddComponent(types.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
             foreach (Type t in types.Where(t => t != typeof(RectTransform)))
             {
