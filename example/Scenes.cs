@@ -483,17 +483,21 @@ public static class Scenes
         // Settings.
         GameObject settings = Panel("SettingsPanel", canvas, 640, 360, 800, 600);
         Transform st = settings.transform;
-        Button AudioButton(string name, float x)
+        // Saved settings handed to the audio when the game starts.
+        void AudioButton(string name, float x, string key)
         {
             Button b = Btn(name, st, x, 500);
             var toggle = b.gameObject.AddComponent<AudioToggle>();
             toggle.icon_default = new Sprite { name = name + "On" };
             toggle.icon_pressed = new Sprite { name = name + "Off" };
             b.onClick.AddListener(toggle.ToggleTriggered);
-            return b;
+            var applier = Obj(key + "Preference").AddComponent<PreferenceValueApplier>();
+            applier.key = key;
+            applier.valueSetter = new PreferenceValueApplier.IntEvent();
+            applier.valueSetter.AddListener(toggle.ApplySavedValue);
         }
-        AudioButton("SoundButton", 500);
-        AudioButton("MusicButton", 780);
+        AudioButton("SoundButton", 500, "SoundOn");
+        AudioButton("MusicButton", 780, "MusicOn");
         var touchApply = settings.AddComponent<TouchWindowApply>();
         Slider SettingSlider(string name, float y, float min, float max)
         {
@@ -517,26 +521,6 @@ public static class Scenes
         settings.SetActive(false);
         settingsButton.onClick.AddListener(() => menu.GameObj_OnOff(settings));
         settingsButton.onClick.AddListener(touchApply.UpdateSlideValues);
-
-        // Saved settings handed to the audio when the game starts.
-        void Preference(string key, string tag)
-        {
-            var applier = Obj(key + "Preference").AddComponent<PreferenceValueApplier>();
-            applier.key = key;
-            applier.valueSetter = new PreferenceValueApplier.IntEvent();
-            applier.valueSetter.AddListener(on =>
-            {
-                foreach (Transform source in audio)
-                {
-                    if (source.tag == tag)
-                    {
-                        source.GetComponent<AudioSource>().mute = on == 0;
-                    }
-                }
-            });
-        }
-        Preference("SoundOn", "audio_sound");
-        Preference("MusicOn", "audio_music");
 
         Obj("TutorialLoader").AddComponent<TutorialLoader>();
 

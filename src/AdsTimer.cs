@@ -63,6 +63,7 @@ public class AdsTimer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        currency_text.text = SaveManager.Currency.getValue().ToString();
         if (counterOn)
         {
             // Recomputed from the wall clock every frame, so the countdown also covers time spent

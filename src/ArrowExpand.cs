@@ -113,15 +113,15 @@ public class ArrowExpand : MonoBehaviour
     public void OnArrowClick()
     {
         ArrowClicked = true;
-        // ExpandLeft is never cleared, so after the first left click, later down clicks still take
-        // the left branch.
         ExpandLeft = true;
+        ExpandDown = false;
     }
 
     public void OnArrowClickDown()
     {
         ArrowClicked = true;
         ExpandDown = true;
+        ExpandLeft = false;
     }
 
 }

@@ -63,6 +63,20 @@ public class AudioToggle : MonoBehaviour
         UpdateToggleState();
     }
 
+    /// <summary>
+    /// Mutes this toggle's sources when the saved value is 0; the PreferenceValueApplier of its key
+    /// calls it at launch, before the settings panel has been opened.
+    /// </summary>
+    public void ApplySavedValue(int value)
+    {
+        if (soundData == null)
+        {
+            Awake();
+        }
+        isToggleOn = value != 0;
+        ChangeAudio();
+    }
+
     private void ChangeAudio()
     {
         Debug.Log(audioTag);

@@ -5,7 +5,7 @@ public class CoinSpawnArea : MonoBehaviour
 	private ScoreObjectGenerator _scoreObjectGenerator;
     private DistanceMilestone _distanceMilestone;
 
-    void Start() {
+    void Awake() {
         if ( _scoreObjectGenerator == null ) {
 			_scoreObjectGenerator = FindObjectOfType<ScoreObjectGenerator>();
 		}
@@ -16,8 +16,7 @@ public class CoinSpawnArea : MonoBehaviour
     }
 
 	/// <summary>
-	/// On the first enable OnEnable runs before Start, so nothing spawns unless both references
-	/// already exist.
+	/// Puts a shape out each time the platform is placed.
 	/// </summary>
 	void OnEnable() {
 		if ( !_scoreObjectGenerator ) {

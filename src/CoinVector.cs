@@ -14,7 +14,7 @@ public class CoinVector : MonoBehaviour
 	public float length;
 	public Vector3 direction;
 
-	void Start() {
+	void OnEnable() {
 		switch ( pathOrigin ) {
 			case PathOrigin.NORMAL:
 				// Spacing is length divided by count, so count must be non-zero here.

@@ -72,7 +72,6 @@ public class DeathMenuScript : MonoBehaviour {
     {
       SettingsManager.PreventFirstAd = false;
     }
-    theSlashCollisionCheck.linkSuperFillRate();
     // On the first run ever the tutorial is loaded once and the flag is set so it does not happen
     // again.
     if(SaveManager.isFirstEverRun.getValue() == 0) {

@@ -46,12 +46,15 @@ public class GameManager : Singleton<GameManager>
             marker.QueueNext();
             marker.DeployQueuedToMarker();
         }
+        PowerUpManager.Instance.EndAllBuffs();
         FindObjectOfType<SuperSystemScript>().DoReset();
+        FindObjectOfType<RewardAdAvailability>().isAvailable(true);
         TheScoreManager.ResetScore();
         playerController.currentPlayerState = playerController.basePlayerState;
+        thePlayer.GetComponentInChildren<SlashCollisionCheck>(true).linkSuperFillRate();
         thePlayer.SetActive(true);
         playerController.OnPlayerRevive();
-        Time.timeScale = 1;
+        Time.timeScale = holds.Count == 0 ? 1 : 0;
     }
 
     public void DisableGameScoring()

@@ -27,6 +27,7 @@ public class PauseMenuScript : MonoBehaviour
     {
         // timeScale must go back to 1 before leaving, or the next run starts frozen.
         Time.timeScale = 1;
+        repeatingBGMsample.volume = 1;
         pauseMenu.SetActive(false);
         FindObjectOfType<GameManager>().Reset();
     }

@@ -21,7 +21,7 @@ public class PlayAd : MonoBehaviour
   {
     if (Advertisement.IsReady())
     {
-      Advertisement.Show("video", new ShowOptions() { resultCallback = HandleAdResult });
+      Advertisement.Show("video", new ShowOptions());
       DebugLogAdState();
     }
     else
@@ -42,7 +42,6 @@ public class PlayAd : MonoBehaviour
       {
         //set to false to prevent further attempted access
         theRewardAdAvailability.isAvailable(false);
-        // Both ad kinds share one result handler, so even a finished skippable ad pays the reward.
         Advertisement.Show("rewardedVideo", new ShowOptions() { resultCallback = HandleAdResult });
         DebugLogAdState();
       }

@@ -24,6 +24,16 @@ public class PowerUpManager : Singleton<PowerUpManager>
         runningBuffs[buff.BuffType] = buff.Activate(1);
     }
 
+    /// <summary>Ends every running buff, as a new run starts.</summary>
+    public void EndAllBuffs()
+    {
+        foreach (Sequence running in runningBuffs.Values)
+        {
+            running.Complete();
+        }
+        runningBuffs.Clear();
+    }
+
     public void ActivateSuperSlash()
     {
         superIsActive = true;

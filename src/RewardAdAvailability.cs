@@ -10,7 +10,6 @@ public class RewardAdAvailability : MonoBehaviour
 
   void Start()
   {
-    // Only Start sets this back to true; nothing shown here makes it available again.
     AvailabilityState = true;
   }
 

@@ -49,7 +49,7 @@ public class ScoreManagerScript : MonoBehaviour
 
         if (scoreCount > HighScoreCount)
         {
-            HighScoreCount = scoreCount;
+            HighScoreCount = Mathf.Round(scoreCount);
             SaveManager.HighScore.setValue((int)HighScoreCount);
         }
         scoreText.text = "Score: " + Mathf.Round(scoreCount);

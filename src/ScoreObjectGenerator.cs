@@ -68,6 +68,7 @@ public class ScoreObjectGenerator : MonoBehaviour
     {
         GameObject coin = coinPool.GetPooledObjectCopy();
         coin.transform.position = position;
+        coin.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         coin.SetActive(true);
     }
 }

@@ -14,8 +14,9 @@ public class SuperSlashBuff : Buff
         PlayerController player = FindObjectOfType<PlayerController>();
         float newDuration = durationModifier * duration;
         SuperSystemScript theSuperSystem = FindObjectOfType<SuperSystemScript>();
-        // Starts the meter at 99 and drains it to 0 over the unmodified duration, under the id
-        // AddMeter completes.
+        // Takes the meter over from any pending meter tween, starts it at 99 and drains it to 0
+        // over the unmodified duration, under the id AddMeter completes.
+        theSuperSystem.KillMeterTweens();
         theSuperSystem.currentMeter = 99;
 
         DOTween.To( () => theSuperSystem.currentMeter, x => theSuperSystem.currentMeter = x, 0, duration ).SetId("Supertweenbacklog");

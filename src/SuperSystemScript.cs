@@ -83,8 +83,22 @@ public class SuperSystemScript : MonoBehaviour, IComboListener
         SuperButton.SetActive(true);
     }
 
+    /// <summary>Stops the pending meter tweens where they are.</summary>
+    internal void KillMeterTweens()
+    {
+        tweenLIST = DOTween.TweensById( "Supertweenbacklog", true );
+        if (tweenLIST != null)
+        {
+            foreach ( Tween t in tweenLIST)
+            {
+                t.Kill();
+            }
+        }
+    }
+
     internal void DoReset()
     {
+        KillMeterTweens();
         SuperButton.SetActive( false );
         currentMeter  = 0;
     }

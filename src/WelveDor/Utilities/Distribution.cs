@@ -123,15 +123,10 @@ namespace WelveDor.Utilities
             var filteredChunks = _chunks.Where((chunk) => chunk.occurenceQueue.Count < chunk.limit.maxUsages).ToArray();
 
             float filteredSum = 0f;
-            // When traversalEnd is not below the count, the sum stays 0 and the first chunk is
-            // always picked.
-            if (traversalEnd < filteredChunks.Length)
-            {
-                // Weights 2, 2, 4 with traversalEnd 2 give a sum of 4, so the third chunk can
-                // never be reached.
-                for (int i = 0; i < traversalEnd; ++i)
-                    filteredSum += filteredChunks[i].weight;
-            }
+            // Weights 2, 2, 4 with traversalEnd 2 give a sum of 4, so the third chunk can never be
+            // reached; a traversalEnd past the count sums them all.
+            for (int i = 0; i < traversalEnd && i < filteredChunks.Length; ++i)
+                filteredSum += filteredChunks[i].weight;
 
             float randomValue = Random.Range(0, filteredSum);
             float currentWeight = 0f;
@@ -164,13 +159,9 @@ namespace WelveDor.Utilities
             var filteredChunks = _chunks.Where((chunk) => chunk.occurenceQueue.Count < chunk.limit.maxUsages).ToArray();
 
             float filteredSum = 0f;
-            if (traversalEnd < filteredChunks.Length)
+            for (int i = 0; i < traversalEnd && i < filteredChunks.Length; ++i)
             {
-                // The bound is inclusive, so traversalEnd 1 sums the first two chunks.
-                for (int i = 0; i <= traversalEnd; ++i)
-                {
-                    filteredSum += filteredChunks[i].weight;
-                }
+                filteredSum += filteredChunks[i].weight;
             }
 
             float randomValue = Random.Range(0, filteredSum);
