@@ -26,17 +26,24 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void AnAreaPutsOutAShapeOnceItsPlatformIsPlacedAgain()
+    public void AreasAndRowsPutCoinsOutEachTimeTheirPlatformIsPlacedAndReusedCoinsStartAtRest()
     {
         StartRun();
-        host.Wait(0.5f);
-
-        GameManager.Instance.Reset();
-
-        Bounds area = Find<CoinSpawnArea>().GetComponent<BoxCollider2D>().bounds;
-        int inArea = Object.FindObjectsOfType<PickUpPoint>().Select(c => c.transform.position)
-            .Count(p => p.x >= area.min.x && p.x <= area.max.x && p.y >= area.min.y && p.y <= area.max.y);
-        Assert.Contains(inArea, new[] { 3, 4 });
+        for (int run = 0; run < 2; run++)
+        {
+            Bounds area = Find<CoinSpawnArea>().GetComponent<BoxCollider2D>().bounds;
+            var coins = Object.FindObjectsOfType<PickUpPoint>().Select(c => c.transform.position).Where(p => p.x < 30).ToList();
+            Assert.Contains(coins.Count(p => p.x >= area.min.x && p.x <= area.max.x && p.y >= area.min.y && p.y <= area.max.y), new[] { 3, 4 });
+            Assert.Equal(3, coins.Count(p => Mathf.Abs(p.y + 0.65f) < 0.1f));
+            Assert.Equal(3, coins.Count(p => Mathf.Abs(p.y - 0.35f) < 0.1f));
+            Assert.All(Object.FindObjectsOfType<PickUpPoint>(), c => Assert.Equal(Vector2.zero, c.GetComponent<Rigidbody2D>().velocity));
+            foreach (PickUpPoint coin in Object.FindObjectsOfType<PickUpPoint>())
+            {
+                coin.GetComponent<Rigidbody2D>().velocity = Vector2.up;
+            }
+            host.Wait(0.5f);
+            GameManager.Instance.Reset();
+        }
     }
 
     [Fact]

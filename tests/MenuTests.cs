@@ -37,9 +37,11 @@ public class MenuTests : GameTest
         host.Click("TapToStart");
         WaitUntil(() => GameObject.Find("DeathMenu") != null);
 
-        host.Click("RestartButton");
+        Engine.SendInput(Find<DeathMenuScript>().RestartGame);
+        Assert.Equal(0, Time.timeScale);
         host.Wait(0.1f);
 
+        Assert.Equal(1, Time.timeScale);
         Assert.NotNull(GameObject.Find("TutorialHint"));
         Assert.InRange(Player.transform.position.x, -300, -298);
         Assert.Equal(1, SaveManager.isFirstEverRun.getValue());
@@ -58,7 +60,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void TheRewardAdPaysTheRunsCoinsAgainOnlyOnce()
+    public void TheRewardAdPaysTheRunsCoinsAgainOnceARun()
     {
         Die();
         int wallet = Score.getPlayerWallet();
@@ -70,6 +72,23 @@ public class MenuTests : GameTest
         Assert.Equal(wallet + earned, Score.getPlayerWallet());
         Assert.Equal(wallet + earned, SaveManager.Currency.getValue());
         Assert.NotNull(GameObject.Find("DisableAdButtonOverlap"));
+
+        host.Click("RestartButton");
+        WaitUntil(() => GameObject.Find("DeathMenu") != null);
+        wallet = Score.getPlayerWallet();
+        host.Click("RewardAdButton");
+        Assert.Equal(wallet + (int)Score.getTotalEarnedCoins(), Score.getPlayerWallet());
+    }
+
+    [Fact]
+    public void TheRestartAdPaysNothing()
+    {
+        Die();
+        int wallet = Score.getPlayerWallet();
+
+        Find<PlayAd>().ShowAd();
+
+        Assert.Equal(wallet, Score.getPlayerWallet());
     }
 
     [Fact]
@@ -110,6 +129,7 @@ public class MenuTests : GameTest
         host.Click("PauseButton");
         host.Click("PauseRestartButton");
         Assert.Equal(1, Time.timeScale);
+        Assert.Equal(1, GameManager.Instance.repeatingBGMsample.volume);
         Assert.Null(GameObject.Find("PauseMenu"));
         Assert.InRange(Player.transform.position.x, -4, -3.5f);
 
@@ -146,6 +166,27 @@ public class MenuTests : GameTest
         host.Click("PassivesTab");
         Assert.Null(GameObject.Find("Magnet"));
         Assert.NotNull(GameObject.Find("Super FillRate"));
+        host.Click("CloseShop");
+        Assert.Equal("200", TextOf("MenuCurrency"));
+    }
+
+    [Fact]
+    public void ASuperFillRateTierBoughtInTheMenuCountsInTheNextRun()
+    {
+        Launch();
+        SaveManager.Currency.setValue(200);
+        host.Click("ShopButton");
+        host.Click("PassivesTab");
+        host.Click("Super FillRate");
+        host.Click("BuyButton");
+        host.Click("CloseShop");
+
+        host.Click("TapToStart");
+        host.Wait(3.8f);
+        host.Swipe(400, 360, 700, 360);
+        host.Wait(1.2f);
+
+        Assert.Equal(15, Score.GetKillPoints());
     }
 
     [Fact]
@@ -185,6 +226,13 @@ public class MenuTests : GameTest
         host.Wait(1.5f);
         Assert.Equal(x - 190, side.localPosition.x, 0);
         Assert.Equal("Expand", Find<Image>("ArrowButton").sprite.name);
+
+        host.Click("ArrowButton");
+        host.Wait(1.5f);
+        host.Click("ArrowDownButton");
+        host.Wait(1.5f);
+        Assert.Equal(x, side.localPosition.x, 0);
+        Assert.True(side.localPosition.y < -200);
     }
 
     [Fact]

@@ -109,6 +109,41 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void OnePressRightAfterASuperFillPickUpGivesOneSuper()
+    {
+        StartRun();
+        PlaceAhead("SuperFillPowerUpPool");
+        WaitUntil(() => GameObject.Find("SuperButton") != null, 0.5f);
+
+        host.Click("SuperButton");
+        host.Wait(1.5f);
+
+        Assert.Null(GameObject.Find("SuperButton"));
+        Assert.InRange(Find<SuperSystemScript>().currentMeter, 1, 98);
+    }
+
+    [Fact]
+    public void ANewRunEndsTheLastRunsBuffsAndMeter()
+    {
+        StartRun();
+        GameObject.Find("DumbEnemy(Clone)").SetActive(false);
+        host.Wait(0.5f);
+        PlaceAhead("SlowMotionPowerUpPool");
+        host.Wait(1.5f);
+        PowerUpManager.Instance.ActivateSuperSlash();
+        host.Wait(1);
+
+        host.Click("PauseButton");
+        host.Click("PauseRestartButton");
+        host.Wait(1);
+
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(PowerUpManager.Instance.superIsActive);
+        Assert.Equal(1, Find<SlashBehaviour>().maxSlashes);
+        Assert.Equal(0, Find<SuperSystemScript>().currentMeter);
+    }
+
+    [Fact]
     public void HittingAnEnemySlowsTimeThenTheDeathMenuTalliesTheRunIntoTheWallet()
     {
         StartRun();
@@ -130,6 +165,8 @@ public class RunTests : GameTest
         Assert.Equal(earned.ToString(), TextOf("DeathTotalCoins"));
         Assert.Equal(earned.ToString(), TextOf("DeathWallet"));
         Assert.Equal(Mathf.Round(Score.scoreCount).ToString(), TextOf("DeathScore"));
+        Assert.Equal("High Score: " + TextOf("DeathHighScore"), TextOf("HighScoreText"));
+        Assert.Equal(TextOf("DeathHighScore"), SaveManager.HighScore.getValue().ToString());
     }
 
     [Fact]

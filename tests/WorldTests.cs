@@ -113,6 +113,20 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void AnEnemyKilledInOneRunStandsAtItsPlaceInTheNext()
+    {
+        StartRun();
+        host.Wait(3.8f);
+        host.Swipe(400, 360, 700, 360);
+        WaitUntil(() => GameObject.Find("DeathMenu") != null);
+
+        host.Click("RestartButton");
+        host.Wait(2);
+
+        Assert.Equal(new Vector3(30, -2.2f), GameObject.Find("DumbEnemy(Clone)").transform.position);
+    }
+
+    [Fact]
     public void AnEnemyWithoutATargetHeadsForTheNearestWaypoint()
     {
         StartRun();
@@ -160,6 +174,20 @@ public class WorldTests : GameTest
         Assert.Equal(2, second);
         distribution.RemoveSet(2);
         Assert.False(distribution.GetNextId(out _));
+    }
+
+    [Fact]
+    public void APickAmongMoreChunksThanThereAreStillGoesByWeight()
+    {
+        var distribution = new Distribution();
+        distribution.AddSet(new DistributionChunk { id = 1, weight = 0, limit = new DistributionLimit { interval = 2, maxUsages = 5 } });
+        distribution.AddSet(new DistributionChunk { id = 2, weight = 1, limit = new DistributionLimit { interval = 2, maxUsages = 5 } });
+
+        Assert.True(distribution.GetNextIdLimited(out int limited, 5));
+        Assert.True(distribution.GetNextIdLimitedArial(out int arial, 5));
+
+        Assert.Equal(2, limited);
+        Assert.Equal(2, arial);
     }
 
     [Fact]
