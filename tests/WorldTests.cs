@@ -113,17 +113,21 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void AnEnemyKilledInOneRunStandsAtItsPlaceInTheNext()
+    public void AnEnemyKilledJustBeforeARestartStandsAtItsPlaceInTheNextRunAndCanBeSlashed()
     {
         StartRun();
         host.Wait(3.8f);
         host.Swipe(400, 360, 700, 360);
-        WaitUntil(() => GameObject.Find("DeathMenu") != null);
+        host.Wait(0.3f);
 
-        host.Click("RestartButton");
-        host.Wait(2);
+        host.Click("PauseButton");
+        host.Click("PauseRestartButton");
+        host.Wait(3.7f);
 
         Assert.Equal(new Vector3(30, -2.2f), GameObject.Find("DumbEnemy(Clone)").transform.position);
+        host.Swipe(400, 360, 700, 360);
+        host.Wait(1.2f);
+        Assert.Equal(1, Score.getKillsDuringRun());
     }
 
     [Fact]

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+    public enum AnimatorControllerParameterType { Float, Bool, Trigger }
 
     [Serializable]
     public class AnimatorControllerParameter
@@ -65,7 +65,12 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => Parameter(name, AnimatorControllerParameterType.Bool).value = value ? 1 : 0;
         public void SetFloat(string name, float value) => Parameter(name, AnimatorControllerParameterType.Float).value = value;
 
-        internal void Stop() => current = -1;
+        /// <summary>An animator that is enabled again starts with no state and cleared parameters.</summary>
+        internal void Rewind()
+        {
+            current = -1;
+            parameterList.ForEach(p => p.value = 0);
+        }
 
         internal void Step()
         {

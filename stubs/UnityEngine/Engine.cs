@@ -132,6 +132,7 @@ namespace UnityEngine
         internal static void Enable(Behaviour b)
         {
             b.enableSent = true;
+            (b as Animator)?.Rewind();
             Send(b, "OnEnable");
             if (!b.started)
             {
@@ -143,7 +144,6 @@ namespace UnityEngine
         {
             b.enableSent = false;
             Send(b, "OnDisable");
-            (b as Animator)?.Stop();
         }
 
         internal static void Activate(GameObject g, bool children)
