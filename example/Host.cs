@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -57,13 +59,23 @@ public class Host
     static T Active<T>(string name) where T : Component
         => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
 
-    /// <summary>A tap on the active button of that name.</summary>
+    /// <summary>
+    /// A tap at the place of the active button of that name: it presses the button when the
+    /// topmost UI under that point is the button or one of its children.
+    /// </summary>
     public void Click(string name)
     {
         Button button = Active<Button>(name);
         if (button == null || !button.interactable)
         {
             Console.WriteLine(button == null ? $"No button {name} on screen" : $"{name} can't be pressed now");
+            return;
+        }
+        var hits = new List<RaycastResult>();
+        EventSystem.current.RaycastAll(new PointerEventData(EventSystem.current) { position = button.transform.position }, hits);
+        if (hits.Count == 0 || hits[0].gameObject.GetComponentInParent<Button>() != button)
+        {
+            Console.WriteLine($"{name} is covered");
             return;
         }
         Engine.SendInput(button.onClick.Invoke);

@@ -306,12 +306,12 @@ public static class Scenes
         Obj("RandomPowerUpMarker", 110, PlayerY).AddComponent<PUM_Random>();
         Obj("PlatformMarker2", 130, -3.25f).AddComponent<PlatformMarker>();
 
-        // Pause.
-        GameObject pauseMenu = Panel("PauseMenu", canvas, 640, 360, 600, 400);
+        // Pause: the menu's background covers the screen, the pause button included.
+        Button pauseButton = Btn("PauseButton", canvas, 60, 660);
+        GameObject pauseMenu = Panel("PauseMenu", canvas, 640, 360, 1280, 720);
         var pause = Obj("PauseControl").AddComponent<PauseMenuScript>();
         pause.pauseMenu = pauseMenu;
         pause.repeatingBGMsample = music;
-        Button pauseButton = Btn("PauseButton", canvas, 60, 660);
         var pauseIcon = pauseButton.gameObject.AddComponent<ButtonIconChange>();
         pauseIcon.Icon_default = pauseButton.GetComponent<Image>().sprite = new Sprite { name = "Pause" };
         pauseIcon.Icon_new = new Sprite { name = "Play" };
@@ -420,6 +420,7 @@ public static class Scenes
         var infoPanel = shop.AddComponent<InfoPanel>();
         loader.currencyText = infoPanel.currencyText = Label("ShopCurrency", sp, 1100, 680);
         GameObject items = Ui("ShopItems", sp, 400, 360, 600, 500);
+        items.AddComponent<VerticalLayoutGroup>().spacing = 5;
         var tabs = items.AddComponent<ShopTab>();
         loader.itemParent = items;
         loader.powerUp_img = new Sprite { name = "PowerUpBox" };

@@ -75,6 +75,7 @@ public class MenuTests : GameTest
 
         host.Click("RestartButton");
         WaitUntil(() => GameObject.Find("DeathMenu") != null);
+        host.Frame();
         wallet = Score.getPlayerWallet();
         host.Click("RewardAdButton");
         Assert.Equal(wallet + (int)Score.getTotalEarnedCoins(), Score.getPlayerWallet());
@@ -118,6 +119,7 @@ public class MenuTests : GameTest
         host.Wait(1);
         Assert.Equal(x, Player.transform.position.x);
         Assert.Equal(0.25f, GameManager.Instance.repeatingBGMsample.volume);
+        host.Click("PauseButton");
         Assert.Equal("Play", Find<Image>("PauseButton").sprite.name);
 
         host.Click("ResumeButton");
@@ -322,6 +324,8 @@ public class MenuTests : GameTest
         Assert.Null(GameObject.Find("QuestPanel"));
 
         host.Click("InfoButton");
+        host.Click("TapToStart");
+        Assert.False(Player.activeSelf);
         Transform info = GameObject.Find("InfoBackground").transform;
         Assert.Equal(info.GetSiblingIndex() - 1, GameObject.Find("BlockingPanel").transform.GetSiblingIndex());
         host.Click("CloseInfoButton");
@@ -331,6 +335,8 @@ public class MenuTests : GameTest
         Assert.Equal("Upgrades", Find<Text>("Text").text);
         host.Click("ShopHelpButton");
         Assert.NotNull(GameObject.Find("InfoBackground"));
+        host.Click("CloseShop");
+        host.Click("CloseInfoButton");
 
         SaveManager.Currency.setValue(42);
         host.Click("QuitButton");

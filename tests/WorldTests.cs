@@ -69,7 +69,7 @@ public class WorldTests : GameTest
         host.Click("ShopButton");
         host.Click("Magnet");
         host.Click("BuyButton");
-        host.Click("ShopButton");
+        host.Click("CloseShop");
         host.Click("SettingsButton");
         host.Click("MusicButton");
         int currency = SaveManager.Currency.getValue();

@@ -82,6 +82,26 @@ namespace UnityEngine.UI
         public Rect uvRect = new Rect(0, 0, 1, 1);
     }
 
+    /// <summary>Stacks its active children downward from its top edge, spacing apart.</summary>
+    public class VerticalLayoutGroup : Behaviour
+    {
+        public float spacing;
+
+        void LateUpdate()
+        {
+            var box = (RectTransform)transform;
+            float top = box.position.y + box.sizeDelta.y / 2;
+            foreach (Transform child in transform)
+            {
+                if (child.gameObject.activeSelf && child is RectTransform item)
+                {
+                    item.position = new Vector3(box.position.x, top - item.sizeDelta.y / 2);
+                    top -= item.sizeDelta.y + spacing;
+                }
+            }
+        }
+    }
+
     public class Selectable : Behaviour
     {
         public bool interactable = true;
