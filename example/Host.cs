@@ -111,7 +111,8 @@ public class Host
     {
         var lines = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled).Select(t => $"{t.name}: {t.text}").ToList();
         GameObject player = GameManager.Instance.thePlayer;
-        lines.Add(player.activeSelf ? $"Player: {player.transform.position}" : "Player: hidden");
+        Vector3 p = player.transform.position;
+        lines.Add(player.activeSelf ? $"Player: ({p.x:F2}, {p.y:F2})" : "Player: hidden");
         return string.Join(Environment.NewLine, lines);
     }
 
@@ -125,16 +126,35 @@ public class Host
         {
             switch (words.FirstOrDefault())
             {
-                case null: break;
-                case "wait": Wait(Number(1)); break;
-                case "tap": Tap(Number(1), Number(2)); break;
-                case "swipe": Swipe(Number(1), Number(2), Number(3), Number(4)); break;
-                case "click": Click(Rest(1)); break;
-                case "slide": Slide(words[1], Number(2)); break;
-                case "toggle": Toggle(Rest(1)); break;
-                case "screen": Console.WriteLine(Screen()); break;
-                case "quit": Application.Quit(); break;
-                default: Console.WriteLine($"Unknown command: {words[0]}"); break;
+                case null:
+                    break;
+                case "wait":
+                    Wait(Number(1));
+                    break;
+                case "tap":
+                    Tap(Number(1), Number(2));
+                    break;
+                case "swipe":
+                    Swipe(Number(1), Number(2), Number(3), Number(4));
+                    break;
+                case "click":
+                    Click(Rest(1));
+                    break;
+                case "slide":
+                    Slide(words[1], Number(2));
+                    break;
+                case "toggle":
+                    Toggle(Rest(1));
+                    break;
+                case "screen":
+                    Console.WriteLine(Screen());
+                    break;
+                case "quit":
+                    Application.Quit();
+                    break;
+                default:
+                    Console.WriteLine($"Unknown command: {words[0]}");
+                    break;
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)

@@ -9,10 +9,10 @@ using UnityEngine;
 namespace DG.Tweening.Core
 {
     public delegate T DOGetter<out T>();
-    public delegate void DOSetter<in T>(T pNewValue);
+    public delegate void DOSetter<in T>(T value);
 
     /// <summary>The hidden object whose Update advances every running tween.</summary>
-    public class DOTweenComponent : MonoBehaviour
+    public class TweenRunner : MonoBehaviour
     {
         void Update() => DOTween.Tick();
     }
@@ -22,7 +22,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InExpo, OutExpo, OutBounce }
+    public enum Ease { InQuad, OutQuad, OutCubic, OutExpo, OutBounce }
 
     public abstract class Tween
     {
@@ -40,12 +40,8 @@ namespace DG.Tweening
             onComplete?.Invoke();
         }
 
-        public void Kill(bool complete = false)
+        public void Kill()
         {
-            if (complete)
-            {
-                Complete();
-            }
             done = true;
         }
 
@@ -159,16 +155,16 @@ namespace DG.Tweening
     public static class DOTween
     {
         static readonly List<Tween> running = new List<Tween>();
-        static DOTweenComponent updater;
+        static TweenRunner updater;
 
         static T Add<T>(T tween) where T : Tween
         {
             if (!updater)
             {
                 running.Clear();
-                var go = new GameObject("[DOTween]");
+                var go = new GameObject("Tween Runner");
                 UnityEngine.Object.DontDestroyOnLoad(go);
-                updater = go.AddComponent<DOTweenComponent>();
+                updater = go.AddComponent<TweenRunner>();
             }
             running.Add(tween);
             return tween;
@@ -211,17 +207,41 @@ namespace DG.Tweening
         }
     }
 
-    public static class TweenSettingsExtensions
+    public static class TweenSettings
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
-        public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween
+        {
+            t.ease = ease;
+            return t;
+        }
+
+        public static T SetId<T>(this T t, object id) where T : Tween
+        {
+            t.id = id;
+            return t;
+        }
+
+        public static T SetUpdate<T>(this T t, bool unscaled) where T : Tween
+        {
+            t.unscaled = unscaled;
+            return t;
+        }
+
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        {
+            t.onComplete = action;
+            return t;
+        }
+
         /// <summary>Jumps to the given value now and tweens back to the value the target had.</summary>
-        public static T From<T>(this T t) where T : Tweener { t.SwapForFrom(); return t; }
+        public static T From<T>(this T t) where T : Tweener
+        {
+            t.SwapForFrom();
+            return t;
+        }
     }
 
-    public static class ShortcutExtensions
+    public static class TweenShortcuts
     {
         public static TweenerCore<float> DOFade(this SpriteRenderer target, float endValue, float duration)
             => DOTween.To(() => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
@@ -237,12 +257,8 @@ namespace DG.Tweening
             t = Mathf.Clamp01(t);
             switch (ease)
             {
-                case Ease.Linear: return t;
                 case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
-                case Ease.InCubic: return t * t * t;
                 case Ease.OutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
-                case Ease.InExpo: return t == 0 ? 0 : (float)Math.Pow(2, 10 * (t - 1));
                 case Ease.OutExpo: return t == 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);
                 case Ease.OutBounce: return Bounce(t);
                 default: return t * (2 - t);
@@ -252,9 +268,18 @@ namespace DG.Tweening
         static float Bounce(float t)
         {
             const float n = 7.5625f, d = 2.75f;
-            if (t < 1 / d) return n * t * t;
-            if (t < 2 / d) return n * (t -= 1.5f / d) * t + 0.75f;
-            if (t < 2.5f / d) return n * (t -= 2.25f / d) * t + 0.9375f;
+            if (t < 1 / d)
+            {
+                return n * t * t;
+            }
+            if (t < 2 / d)
+            {
+                return n * (t -= 1.5f / d) * t + 0.75f;
+            }
+            if (t < 2.5f / d)
+            {
+                return n * (t -= 2.25f / d) * t + 0.9375f;
+            }
             return n * (t -= 2.625f / d) * t + 0.984375f;
         }
     }

@@ -78,7 +78,7 @@ namespace UnityEngine
         {
             if (!scenes.ContainsKey(name))
             {
-                Debug.LogError($"Scene '{name}' couldn't be loaded because it has not been added to the build settings");
+                Debug.LogError($"No scene named {name} is registered; nothing is loaded");
                 return;
             }
             loads.Add((name, additive, op));
@@ -454,7 +454,7 @@ namespace UnityEngine
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = engineType || !(from is Component) || f.IsDefined(typeof(SerializeField)) || (f.IsPublic && !f.IsNotSerialized);
+                    bool serialized = engineType || !(from is Component) || f.IsDefined(typeof(SerializeField)) || (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)));
                     if (serialized && !f.IsInitOnly)
                     {
                         f.SetValue(to, CopyValue(f.GetValue(from), map));
@@ -491,7 +491,7 @@ namespace UnityEngine
                 default:
                     Type type = value.GetType();
                     bool closure = type.IsDefined(typeof(CompilerGeneratedAttribute));
-                    if (type.IsValueType || type == typeof(string) || !(type.IsSerializable || closure))
+                    if (type.IsValueType || type == typeof(string) || !(type.IsDefined(typeof(SerializableAttribute), false) || closure))
                     {
                         return value;
                     }

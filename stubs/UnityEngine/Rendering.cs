@@ -29,14 +29,12 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public string sortingLayerName = "Default";
         public Material material;
     }
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
@@ -66,7 +64,7 @@ namespace UnityEngine
         public Color GetColor() => color;
     }
 
-    public enum ParticleSystemSimulationSpace { Local, World, Custom }
+    public enum ParticleSystemSimulationSpace { Local, Custom }
 
     public class ParticleSystem : Component
     {
@@ -91,7 +89,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public bool mute;
         public float volume = 1, pitch = 1, time;
         public bool isPlaying { get; private set; }
