@@ -484,7 +484,7 @@ public static class Scenes
         // Settings.
         GameObject settings = Panel("SettingsPanel", canvas, 640, 360, 800, 600);
         Transform st = settings.transform;
-        // Saved settings handed to the audio when the game starts.
+        // Sound and music buttons; at launch each one's saved setting is handed to its toggle.
         void AudioButton(string name, float x, string key)
         {
             Button b = Btn(name, st, x, 500);
