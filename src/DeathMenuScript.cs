@@ -17,7 +17,6 @@ public class DeathMenuScript : MonoBehaviour {
   // --- For object unlocks ---
   ScoreManagerScript theScoreManager;
   ShopItemLoader theShopItemLoader;
-  SlashCollisionCheck theSlashCollisionCheck;
   SuperStateTriggers theSuperStateTriggers;
 
   // ad script
@@ -33,7 +32,6 @@ public class DeathMenuScript : MonoBehaviour {
     theRewardScript = FindObjectOfType<RewardAdAvailability>();
     theScoreManager = FindObjectOfType<ScoreManagerScript>();
     theShopItemLoader = FindObjectOfType<ShopItemLoader>();
-    theSlashCollisionCheck = FindObjectOfType<SlashCollisionCheck>();
     theSuperStateTriggers = FindObjectOfType<SuperStateTriggers>();
 
     // Score and total coin texts are shown as zero here, not filled from the run.

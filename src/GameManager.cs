@@ -26,8 +26,7 @@ public class GameManager : Singleton<GameManager>
     }
 
     /// <summary>
-    /// Ends a run: scoring stops, the death menu shows (it looks the player's parts up as it
-    /// opens), then the player hides.
+    /// Ends a run: scoring stops, the death menu shows, then the player hides.
     /// </summary>
     public void RestartGame()
     {
