@@ -144,7 +144,7 @@ public static class Scenes
             GameObject item = Obj(name);
             item.AddComponent<CircleCollider2D>().isTrigger = true;
             item.AddComponent<PowerUps>();
-            item.AddComponent<PowerUpBouncing>().Set("bounceAmount", 0.01f).Set("bounceSpeed", 6f);
+            item.AddComponent<PowerUpBouncing>().Set("bounceAmount", 0.2f).Set("bounceSpeed", 6f);
             item.AddComponent<PowerUpSpinner>().Set("spinRate", 90f);
             T buff = item.AddComponent<T>();
             buff.Set("buffType", type).Set("duration", duration).Set("buffDurationKey", key).Set("clip", new AudioClip { name = name });

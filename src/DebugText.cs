@@ -5,10 +5,15 @@ public class DebugText : MonoBehaviour
 {
 
     /// <summary>
-    /// This instance is created with new rather than AddComponent, so it is not attached to a
-    /// GameObject.
+    /// The scene's DebugText once it wakes; until then an instance made with new, which is not
+    /// attached to a GameObject.
     /// </summary>
     public static DebugText instance = new DebugText();
+
+    void Awake()
+    {
+        instance = this;
+    }
 
     public void Print(string txt)
     {

@@ -73,6 +73,7 @@ public class ObjectPool : A_ObjectPool
 
 	public override GameObject[] GetAllPooledObjects()
 	{
-		return new GameObject[] { GetPooledObjectCopy() };
+		Initialize();
+		return pooledObjectList.ToArray();
 	}
 }

@@ -30,6 +30,7 @@ public class ScoreBreakDown : MonoBehaviour
     [SerializeField] Color baseTextColor = Color.yellow;
     Color newCol;
     Color baseTextColorFadingOption = Color.yellow;
+    Dictionary<Text, Vector2> textStartPositions = new Dictionary<Text, Vector2>();
     void Start()
     {
         scoreManager = FindObjectOfType<ScoreManagerScript>();
@@ -72,6 +73,10 @@ public class ScoreBreakDown : MonoBehaviour
         coinBreakdown.color = baseTextColor;
         scoreBreakdown.text = "";
         coinBreakdown.text = "";
+        foreach (var start in textStartPositions)
+        {
+            start.Key.rectTransform.position = start.Value;
+        }
     }
     /// <summary>
     /// Enabling the object always restarts the tally from zero, so the menu should only be enabled
@@ -201,7 +206,12 @@ public class ScoreBreakDown : MonoBehaviour
     IEnumerator MoveDownAndFade(Text text) {
         text.color = baseTextColorFadingOption;
         float timer = 0;
-        Vector2 basePos = text.rectTransform.position;
+        // The start is kept from the first fade: a fade stopped midway leaves the text lowered
+        // until InitBreakdown puts it back.
+        if (!textStartPositions.TryGetValue(text, out Vector2 basePos))
+        {
+            basePos = textStartPositions[text] = text.rectTransform.position;
+        }
         while (timer < textFadeTime) {
             Color currentCol = text.color;
             text.rectTransform.position = Vector2.Lerp(basePos, basePos-new Vector2(0,textMoveUnit), timer/textFadeTime);

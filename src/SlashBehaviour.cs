@@ -167,7 +167,8 @@ public class SlashBehaviour : MonoBehaviour
         isSlashing = false;
         slashParticleSystem.Stop(true);
         // Immortality and damage outlast the movement by postSlashImmortality, with a final kill
-        // check at the end.
+        // check at the end; a timer still pending from an earlier cancel is replaced.
+        postSlashStateSequence?.Kill();
         postSlashStateSequence =
             DOTween.Sequence().AppendInterval(postSlashImmortality).AppendCallback(
             () =>

@@ -52,7 +52,7 @@ public class SlowdownBuff : Buff
 
             music.volume = newSpeed;
 
-            player.myAnimator.SetFloat( "SlashSpeed", 10f / newSpeed );
+            player.myAnimator.SetFloat( "SlashSpeed", 1f / newSpeed );
         };
 
         result.Append( DOTween.To( () => Time.timeScale, setMusicAndTime, minimumTimescale, inDuration ).SetEase( startupEase ) )

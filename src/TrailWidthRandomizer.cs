@@ -45,10 +45,10 @@ public class TrailWidthRandomizer : MonoBehaviour
         ColorSuperOFF.b= 255f;
         ColorSuperOFF.a=1f;
 
-        // Semi-transparent tint applied only while the power-up lasts.
-        ColorSuperON.r= 150f;
+        // Semi-transparent dark tint (150, 0, 75 of 255) applied only while the power-up lasts.
+        ColorSuperON.r= 150f / 255f;
         ColorSuperON.g= 0f;
-        ColorSuperON.b=75f;
+        ColorSuperON.b=75f / 255f;
         ColorSuperON.a= 0.3f;
 
         superOn = false;

@@ -343,4 +343,17 @@ public class MenuTests : GameTest
         Assert.False(host.Run("screen"));
         Assert.Contains("Currency\t42", File.ReadAllLines(prefs));
     }
+
+    [Fact]
+    public void DebugTextPrintsOnTheScenesText()
+    {
+        Launch();
+        var label = new GameObject("DebugLabel");
+        Text text = label.AddComponent<Text>();
+        label.AddComponent<DebugText>();
+
+        DebugText.instance.Print("hello");
+
+        Assert.Equal("hello", text.text);
+    }
 }

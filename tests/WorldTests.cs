@@ -159,6 +159,8 @@ public class WorldTests : GameTest
         GameObject second = pool.GetPooledObjectCopy();
         Assert.NotSame(first, second);
         Assert.Same(second, pool.GetPooledObjectCopy());
+        Assert.Contains(first, pool.GetAllPooledObjects());
+        Assert.Contains(second, pool.GetAllPooledObjects());
 
         int active = Object.FindObjectsOfType<PickUpPoint>().Length;
         Find<CoinGeneratorScript>().SpawnCoins(new Vector3(5, 3));
@@ -174,9 +176,12 @@ public class WorldTests : GameTest
 
         Assert.True(distribution.GetNextId(out int first));
         Assert.Equal(1, first);
-        Assert.True(distribution.GetNextId(out int second));
-        Assert.Equal(2, second);
-        distribution.RemoveSet(2);
+        // Only the chunk of weight 0 is under its limit.
+        Assert.False(distribution.GetNextId(out _));
+        Assert.False(distribution.GetNextIdLimited(out _, 5));
+        Assert.False(distribution.GetNextIdLimitedArial(out _, 5));
+        distribution.RemoveSet(1);
+        // Past the interval the first chunk would be free again.
         Assert.False(distribution.GetNextId(out _));
     }
 
@@ -199,6 +204,8 @@ public class WorldTests : GameTest
     {
         StartRun();
         GameObject platform = Find<PlatformMarker>("PlatformMarker").GetQueued();
+        var area = platform.GetComponentsInChildren<Collider2D>().Last();
+        area.enabled = false;
         var bounds = new Bounds();
 
         BoundsUtils.AddAllBounds(platform, ref bounds);
@@ -207,6 +214,7 @@ public class WorldTests : GameTest
         Assert.Equal(23, bounds.max.x, 3);
         Assert.Equal(-3.5f, bounds.min.y, 3);
         Assert.Equal(3.75f, bounds.max.y, 3);
+        Assert.False(area.enabled);
         Assert.True(((LayerMask)(1 << Scenes.GroundLayer)).IsInMask(platform));
         Assert.Equal(3, MathSP.constrain(5, 10, 3));
         Assert.Equal(10, MathSP.Clamp(5, 10, 3));

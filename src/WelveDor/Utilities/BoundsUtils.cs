@@ -45,8 +45,11 @@ namespace WelveDor.Utilities
 
             foreach (var col in colliders)
             {
-                // The other colliders' bounds are read while they may still be disabled.
+                // Each of the others is enabled for a moment too.
+                wasEnabled = col.enabled;
+                col.enabled = true;
                 bounds.Encapsulate(col.bounds);
+                col.enabled = wasEnabled;
             }
 
             CleanUP(objectToCheck, wasNull);

@@ -90,8 +90,8 @@ namespace WelveDor.Utilities
             {
 
                 currentWeight += chunk.weight;
-                // With >=, a random value of exactly 0 picks the first chunk.
-                if (currentWeight >= randomValue)
+                // With >=, a random value of exactly 0 picks the first chunk; a sum of 0 picks none.
+                if (sum > 0 && currentWeight >= randomValue)
                 {
                     returnId = chunk.id;
                     chunk.occurenceQueue.Enqueue(_spawnCallNumber);
@@ -137,7 +137,7 @@ namespace WelveDor.Utilities
             {
 
                 currentWeight += chunk.weight;
-                if (currentWeight >= randomValue)
+                if (filteredSum > 0 && currentWeight >= randomValue)
                 {
                     returnId = chunk.id;
                     chunk.occurenceQueue.Enqueue(_spawnCallNumber);
@@ -173,7 +173,7 @@ namespace WelveDor.Utilities
             {
 
                 currentWeight += chunk.weight;
-                if (currentWeight >= randomValue)
+                if (filteredSum > 0 && currentWeight >= randomValue)
                 {
                     returnId = chunk.id;
                     successfull = true;
