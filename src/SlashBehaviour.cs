@@ -266,7 +266,7 @@ public class SlashBehaviour : MonoBehaviour
             }
 			else if (to.x < 0)
             {
-                Vector2 verticalplane = default(Vector2);
+                Vector2 verticalplane;
                 if(to.y > 0)
 				{
 					verticalplane = Vector2.up;

@@ -43,7 +43,7 @@ public class SuperSystemScript : MonoBehaviour, IComboListener
         superBar.value = CalculateMeter();
 
         // Fires once per fill: while the button is active the sound does not repeat.
-        if ( (double)CalculateMeter() >= 1 && SuperButton.activeInHierarchy == false)
+        if ( CalculateMeter() >= 1 && SuperButton.activeInHierarchy == false)
         {
             ActivateSuperButton();
             FullSuperMeterSound.Play();
