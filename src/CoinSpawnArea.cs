@@ -32,7 +32,7 @@ public class CoinSpawnArea : MonoBehaviour
         Bounds bounds = GetComponent<BoxCollider2D>().bounds;
 
         int currentDiff = _distanceMilestone.GetCurrentDifficulty();
-        int startingInteger = 0;
+        int castIndex = 0;
 
         // Picks the entry before the first requirement that meets or exceeds the difficulty; with
         // requirements 0, 2, 5 and difficulty 3 this gives index 1. Entries are assumed to be in
@@ -43,14 +43,14 @@ public class CoinSpawnArea : MonoBehaviour
             {
                 break;
             }
-            startingInteger++;
+            castIndex++;
         }
 
         // One shape per coin multiplier, so double points spawns two shapes.
         for ( int i = 0; i < _scoreObjectGenerator.CoinMultiplier; i++ )
         {
-            int index = Random.Range( 0, _scoreObjectGenerator.coinShapeCasts[startingInteger].coinShapeCast.shapes.Length );
-            Bounds shapeBounds = _scoreObjectGenerator.coinShapeCasts[startingInteger].coinShapeCast.shapes[index].bounds;
+            int index = Random.Range( 0, _scoreObjectGenerator.coinShapeCasts[castIndex].coinShapeCast.shapes.Length );
+            Bounds shapeBounds = _scoreObjectGenerator.coinShapeCasts[castIndex].coinShapeCast.shapes[index].bounds;
             // Shrinks the random range by the shape's half-size so the shape stays inside the
             // area's collider.
             float xPadding = bounds.extents.x - shapeBounds.extents.x;
@@ -60,7 +60,7 @@ public class CoinSpawnArea : MonoBehaviour
 
             Vector3 spawnPos = transform.position + new Vector3( randomX, randomY );
 
-            _scoreObjectGenerator.SpawnShape( spawnPos, index, startingInteger );
+            _scoreObjectGenerator.SpawnShape( spawnPos, index, castIndex );
         }
 	}
 }

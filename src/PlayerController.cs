@@ -407,12 +407,12 @@ public class PlayerController : MonoBehaviour
 
         // Time scale drops to a tenth while the physics step grows tenfold; the restore runs on
         // unscaled time so it fires after deathSlowdownDuration real seconds.
-        float initialSpeed = Time.fixedDeltaTime;
+        float initialFixedDeltaTime = Time.fixedDeltaTime;
         float initialTimeScale = Time.timeScale;
         Time.fixedDeltaTime *= 10f;
         Time.timeScale *= .1f;
         DOTween.Sequence().AppendInterval(deathSlowdownDuration).AppendCallback( 
-            () => { Time.fixedDeltaTime = initialSpeed; Time.timeScale = initialTimeScale; }).SetUpdate(true);
+            () => { Time.fixedDeltaTime = initialFixedDeltaTime; Time.timeScale = initialTimeScale; }).SetUpdate(true);
     }
 
     internal void DoPreDeathCheck(GameObject gameObject)

@@ -30,9 +30,9 @@ public class SlowdownBuff : Buff
         // Example: duration 10, modifier 1, inPercent 0.2, outPercent 0.3 give a 2 s ramp down, a
         // 5 s hold and a 3 s ramp back; the hold is non-negative only while inPercent + outPercent
         // ≤ 1.
-        float superDuration = duration * durationModifier;
-        float inDuration = superDuration * inPercent;
-        float outDuration = superDuration * outPercent;
+        float totalDuration = duration * durationModifier;
+        float inDuration = totalDuration * inPercent;
+        float outDuration = totalDuration * outPercent;
 
         GameManager gameManager = GameManager.Instance;
         AudioSource music = gameManager.repeatingBGMsample;
@@ -56,7 +56,7 @@ public class SlowdownBuff : Buff
         };
 
         result.Append( DOTween.To( () => Time.timeScale, setMusicAndTime, minimumTimescale, inDuration ).SetEase( startupEase ) )
-            .AppendInterval( superDuration - inDuration - outDuration )
+            .AppendInterval( totalDuration - inDuration - outDuration )
             .Append( DOTween.To( () => Time.timeScale, setMusicAndTime, 1, outDuration ).SetEase( endEase ) )
             .OnComplete( () => player.myAnimator.SetFloat( "SlashSpeed", 1 ) );
 
